@@ -225,6 +225,11 @@ public class LevelsAndUI : MonoBehaviour
     {
         Score += 1;
     }
+
+    private void stopAnimation()
+    {
+        transitionAnim.enabled = false;
+    }
      
 
 }
