@@ -34,7 +34,7 @@ public static class Game
         SceneManager.builders["YouWin"] = () =>
         {
             buttons = new();
-            Add<End>(Make("Cutscene"));
+            Make("Cutscene").AddComponent<End>();
         };
         Input.axes.Clear();
         Input.mousePosition = default;
@@ -50,47 +50,46 @@ public static class Game
         return made;
     }
 
-    static T Add<T>(GameObject to) where T : Component, new() => to.AddComponent<T>();
     static Sprite Art(string name) => new() { name = name };
 
     static void Level1()
     {
         var camera = Make("Main Camera", 0, 0, null, "MainCamera");
-        Add<Camera>(camera).transform.localPosition = new Vector3(0, 0, -10);
+        camera.AddComponent<Camera>().transform.localPosition = new Vector3(0, 0, -10);
         player = Make("Player", tag: "Player");
-        Add<Rigidbody2D>(player);
-        Add<CircleCollider2D>(player);
-        Add<SpriteRenderer>(player).sprite = Art("player");
-        var movement = Add<PlayerMovement>(player);
+        player.AddComponent<Rigidbody2D>();
+        player.AddComponent<CircleCollider2D>();
+        player.AddComponent<SpriteRenderer>().sprite = Art("player");
+        var movement = player.AddComponent<PlayerMovement>();
         movement.maxHealth = 100;
-        Add<Aiming>(player);
-        var shooting = Add<Shooting>(player);
-        var evolution = Add<MonsterEvolution>(player);
-        var ui = Add<LevelsAndUI>(player);
+        player.AddComponent<Aiming>();
+        var shooting = player.AddComponent<Shooting>();
+        var evolution = player.AddComponent<MonsterEvolution>();
+        var ui = player.AddComponent<LevelsAndUI>();
         (ui.player, ui.mainCamera, ui.stripePlayer, ui.circlePlayer) = (player, camera, Art("stripes"), Art("circle"));
 
         shooting.firePoint = Make("FirePoint", 0, 1, player.transform).transform;
         shooting.meleeAttackObject = Make("MeleeHit", 0, 1.5f, player.transform, "Melee", false);
-        Add<CircleCollider2D>(shooting.meleeAttackObject).radius = 1.5f;
+        shooting.meleeAttackObject.AddComponent<CircleCollider2D>().radius = 1.5f;
         shooting.cone = Make("Cone", 0, 1.5f, player.transform);
-        Add<SpriteRenderer>(shooting.cone).enabled = false;
+        shooting.cone.AddComponent<SpriteRenderer>().enabled = false;
         // The ten upgrade parts, each in the MonsterEvolution field of its name.
         var upgrades = typeof(MonsterEvolution).GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
         parts = upgrades.Select(f => Make(f.Name, 0, 0, player.transform, active: false)).ToArray();
         for (int i = 0; i < parts.Length; i++) upgrades[i].SetValue(evolution, parts[i]);
-        foreach (var pull in new[] { Add<Pull>(evolution.push), Add<Pull>(evolution.pull) })
+        foreach (var pull in new[] { evolution.push.AddComponent<Pull>(), evolution.pull.AddComponent<Pull>() })
             (pull.PullRadius, pull.MinRadius, pull.DistanceMultiplier, pull.LayersToPull) = (10, 1, 0.1f, 1 << 8);
 
-        movement.healthbar = Add<HealthBar>(Make("HealthBar"));
-        movement.healthbar.healthbar = Add<Image>(movement.healthbar.gameObject);
-        ui.transitionAnim = Add<Animator>(Make("Transition"));
-        Add<Fade>(ui.transitionAnim.gameObject).transition = ui.transitionAnim;
+        movement.healthbar = Make("HealthBar").AddComponent<HealthBar>();
+        movement.healthbar.healthbar = movement.healthbar.gameObject.AddComponent<Image>();
+        ui.transitionAnim = Make("Transition").AddComponent<Animator>();
+        ui.transitionAnim.gameObject.AddComponent<Fade>().transition = ui.transitionAnim;
 
         var bullet = Make("Bullet", 0, 0, Make("Prefabs", active: false).transform);
-        Add<Rigidbody2D>(bullet);
-        Add<CircleCollider2D>(bullet).radius = 0.25f;
-        Add<SpriteRenderer>(bullet).sprite = Art("bullet");
-        var script = Add<Bullet>(bullet);
+        bullet.AddComponent<Rigidbody2D>();
+        bullet.AddComponent<CircleCollider2D>().radius = 0.25f;
+        bullet.AddComponent<SpriteRenderer>().sprite = Art("bullet");
+        var script = bullet.AddComponent<Bullet>();
         (script.fireSprite, script.iceSprite) = (Art("fire"), Art("ice"));
         script.fireParticle = Make("FireParticle", 0, 0, bullet.transform, active: false);
         script.iceParticle = Make("IceParticle", 0, 0, bullet.transform, active: false);
@@ -104,15 +103,15 @@ public static class Game
             typeof(LevelsAndUI).GetField("Level" + n)?.SetValue(ui, level);
             typeof(LevelsAndUI).GetField($"level{n}spawnpoint").SetValue(ui, Make("Spawn", 0, 0, level.transform));
             typeof(LevelsAndUI).GetField($"choice{n}UI").SetValue(ui, panels[n - 1] = Make($"choice{n}UI", active: false));
-            Add<CircleCollider2D>(Make("Wall", -8, -8, level.transform, "Wall")).radius = 1;
+            Make("Wall", -8, -8, level.transform, "Wall").AddComponent<CircleCollider2D>().radius = 1;
             foreach (var (x, y) in new[] { (10, 0), (0, 10), (-10, 0), (0, -10), (10, 10) })
             {
                 var enemy = Make("Enemy", x, y, level.transform, "Enemy");
                 enemy.layer = 8;
-                Add<Rigidbody2D>(enemy);
-                Add<CircleCollider2D>(enemy);
-                if (y == 0) Add<runaway>(enemy);
-                else Add<MageAi>(enemy);
+                enemy.AddComponent<Rigidbody2D>();
+                enemy.AddComponent<CircleCollider2D>();
+                if (y == 0) enemy.AddComponent<runaway>();
+                else enemy.AddComponent<MageAi>();
             }
         }
 
