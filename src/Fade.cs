@@ -6,10 +6,9 @@ public class Fade : MonoBehaviour
 {
     public float transitionTime = 1f;
     public Animator transition;
-    // Update is called once per frame
-    void Update()
+    // Start is called once, when the fade object begins
+    void Start()
     {
-        // This runs every frame, so Start is set again and a new coroutine is begun on each frame.
         TransitionAnimator();
     }
 

@@ -66,6 +66,7 @@ public class PlayerMovement : MonoBehaviour
         // Integer division drops the remainder, so 5 becomes 2.
         maxHealth /= 2;
         currentHealth = maxHealth;
+        healthbar.UpdateHealth((float) currentHealth/ (float) maxHealth);
     }
 
     public void halfSpeed()
@@ -73,6 +74,7 @@ public class PlayerMovement : MonoBehaviour
         playerSpeed /= 2;
         maxHealth *= 2;
         currentHealth = maxHealth;
+        healthbar.UpdateHealth((float) currentHealth/ (float) maxHealth);
     }
 
 

@@ -110,8 +110,10 @@ public class JobTests
     {
         Play("start", "key Alpha2");
         Movement.TakeDamage(30);
-        Assert.Contains("health=50/50 bar=0.70 speed=20", Go("pick fast"));
-        Assert.Contains("health=200/200 bar=1.00 speed=5", Play("start", "key Alpha2", "pick slow"));
+        Assert.Contains("health=50/50 bar=1.00 speed=20", Go("pick fast"));
+        Play("start", "key Alpha2");
+        Movement.TakeDamage(30);
+        Assert.Contains("health=200/200 bar=1.00 speed=5", Go("pick slow"));
         Play("start", "key Alpha2");
         Movement.maxHealth = 5;
         Assert.Contains("health=2/2", Go("pick fast"));
@@ -184,6 +186,7 @@ public class JobTests
     public void J15_FadeTakesTurnsAndChoiceTwoStopsIt()
     {
         Assert.Contains("transition=Start:on,End:off,playing", Play("start", "wait 10"));
+        Assert.Single(Engine.timers, t => t.owner is Fade);
         Assert.Contains("transition=Start:off,End:on,playing", Go("wait 50"));
         Assert.Contains("playing", Go("key Alpha2", "wait 23"));
         Assert.Contains("stopped", Go("wait 2"));
