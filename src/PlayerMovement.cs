@@ -33,7 +33,7 @@ public class PlayerMovement : MonoBehaviour
     {
         // There is no lower clamp, and Update checks for death on the next frame.
         currentHealth -= damage;
-        healthbar.UpdateHealth((float) currentHealth/ (float) maxHealth);
+        healthbar.UpdateHealth((float) currentHealth/ maxHealth);
     }
 
     void Update()
@@ -66,7 +66,7 @@ public class PlayerMovement : MonoBehaviour
         // Integer division drops the remainder, so 5 becomes 2.
         maxHealth /= 2;
         currentHealth = maxHealth;
-        healthbar.UpdateHealth((float) currentHealth/ (float) maxHealth);
+        healthbar.UpdateHealth((float) currentHealth/ maxHealth);
     }
 
     public void halfSpeed()
@@ -74,7 +74,7 @@ public class PlayerMovement : MonoBehaviour
         playerSpeed /= 2;
         maxHealth *= 2;
         currentHealth = maxHealth;
-        healthbar.UpdateHealth((float) currentHealth/ (float) maxHealth);
+        healthbar.UpdateHealth((float) currentHealth/ maxHealth);
     }
 
 
