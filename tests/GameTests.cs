@@ -1,11 +1,11 @@
-// The jobs J1 to J16 of ../shared/JOBS.md and the rules they rest on, played through the example's
-// scenes and commands. One class, so that the engine's shared state serves one test at a time.
+// The game played through the example's scenes and commands, and the rules it rests on. One class,
+// so that the engine's shared state serves one test at a time.
 using System.Linq;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class JobTests
+public class GameTests
 {
     static string Go(params string[] commands) => commands.Select(Game.Run).ToArray().Last();
 
@@ -22,14 +22,14 @@ public class JobTests
         Object.FindObjectsOfType<T>().OrderBy(e => (e.transform.position - new Vector3(x, y)).magnitude).First();
 
     [Fact]
-    public void J1_MainMenuStartsAndQuits()
+    public void MainMenuStartsAndQuits()
     {
         Assert.StartsWith("Level1", Play("start"));
         Assert.Equal("quit", Play("quit"));
     }
 
     [Fact]
-    public void J2_AxesSetVelocityAndMove()
+    public void AxesSetVelocityAndMove()
     {
         Play("start", "move 1 0.5", "wait 10");
         Assert.Equal(new Vector2(10, 5), Game.player.GetComponent<Rigidbody2D>().velocity);
@@ -37,13 +37,13 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_EscapeLoadsMainMenu() => Assert.Equal("MainMenu", Play("start", "key Escape"));
+    public void EscapeLoadsMainMenu() => Assert.Equal("MainMenu", Play("start", "key Escape"));
 
     [Fact]
-    public void J4_PlayerFacesTheMouse() => Assert.Contains("up=(-1.0,0.0)", Play("start", "mouse -5 0"));
+    public void PlayerFacesTheMouse() => Assert.Contains("up=(-1.0,0.0)", Play("start", "mouse -5 0"));
 
     [Fact]
-    public void J5_BulletHurtsEnemyAndExpires()
+    public void BulletHurtsEnemyAndExpires()
     {
         Play("start", "pick ranged", "mouse 5 0", "key Mouse0", "wait 30");
         Assert.Equal(10, Enemy<runaway>(10, 0).currentHealth);
@@ -62,7 +62,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_MeleeShowsConeAndHits()
+    public void MeleeShowsConeAndHits()
     {
         Play("start", "pick melee", "mouse 0 5");
         Enemy<MageAi>(0, 10).transform.position = new Vector3(0, 2.5f);
@@ -73,14 +73,14 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_FireBulletsWearFire()
+    public void FireBulletsWearFire()
     {
         Assert.Contains("bullets=[fire(", Play("start", "pick ranged", "key Alpha4", "pick fire", "key Mouse0", "wait 1"));
         Assert.True(Bullets.Single().fireParticle.activeInHierarchy);
     }
 
     [Fact]
-    public void J8_PullDrawsInAndPushDrivesAway()
+    public void PullDrawsInAndPushDrivesAway()
     {
         Play("start", "key Alpha3", "pick pull", "wait 50");
         Assert.True(Enemy<MageAi>(200, 10).transform.position.y < 9);
@@ -102,11 +102,11 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_UpgradePartsStayOn() =>
+    public void UpgradePartsStayOn() =>
         Assert.Contains("parts=[ranged,slow,defence]", Play("start", "pick ranged", "key Alpha2", "pick slow", "key Alpha5", "pick defence"));
 
     [Fact]
-    public void J10_SpeedTradesAgainstHealthAndHeals()
+    public void SpeedTradesAgainstHealthAndHeals()
     {
         Play("start", "key Alpha2");
         Movement.TakeDamage(30);
@@ -120,7 +120,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_DamageSetsTheBarAndDeathLoadsMainMenu()
+    public void DamageSetsTheBarAndDeathLoadsMainMenu()
     {
         Play("start");
         Movement.TakeDamage(40);
@@ -130,7 +130,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_EnemiesFleeHurtAndScoreOnceAtDeath()
+    public void EnemiesFleeHurtAndScoreOnceAtDeath()
     {
         Play("start", "pick ranged");
         var runner = Enemy<runaway>(10, 0);
@@ -146,7 +146,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_ChoicesOpenLevels()
+    public void ChoicesOpenLevels()
     {
         Assert.Contains("panel=choice1UI cursor=shown", Play("start"));
         Assert.Contains("pos=(0.0,0.0)", Go("pick ranged"));
@@ -180,10 +180,10 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_StripesSetThePlayerSprite() => Assert.Contains("sprite=stripes", Play("start", "key Alpha6", "pick stripes"));
+    public void StripesSetThePlayerSprite() => Assert.Contains("sprite=stripes", Play("start", "key Alpha6", "pick stripes"));
 
     [Fact]
-    public void J15_FadeTakesTurnsAndChoiceTwoStopsIt()
+    public void FadeTakesTurnsAndChoiceTwoStopsIt()
     {
         Assert.Contains("transition=Start:on,End:off,playing", Play("start", "wait 10"));
         Assert.Single(Engine.timers, t => t.owner is Fade);
@@ -193,7 +193,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J16_CutsceneReturnsToMainMenu()
+    public void CutsceneReturnsToMainMenu()
     {
         Assert.Equal("YouWin", Play("start", "key Alpha7", "wait 240"));
         Assert.Equal("MainMenu", Go("wait 20"));
